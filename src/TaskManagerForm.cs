@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
 namespace CustomTaskManagerApp
@@ -9,6 +10,10 @@ namespace CustomTaskManagerApp
     {
         private ListView taskListView;
         private Button refreshButton;
+
+        // Приостанавливает все потоки процесса (только Windows)
+        [DllImport("ntdll.dll")]
+        private static extern int NtSuspendProcess(IntPtr processHandle);
 
         public TaskManagerForm()
         {
@@ -52,8 +57,9 @@ namespace CustomTaskManagerApp
         {
             taskListView.Items.Clear();
             // This is a snapshot sorted by name with the default culture-aware comparison.
-            // Processes that start afterwards only appear after a refresh.
-            var processes = Process.GetProcesses().OrderBy(p => p.ProcessName).ToArray();
+            // Processes that start afterwards only appear after a refresh. A process that exits
+            // before its name is read sorts first, and the loop below skips its row.
+            var processes = Process.GetProcesses().OrderBy(p => { try { return p.ProcessName; } catch (Exception) { return ""; } }).ToArray();
             foreach (var process in processes)
             {
                 // Reading ProcessName can throw if the process exits between the snapshot and this
@@ -103,6 +109,7 @@ namespace CustomTaskManagerApp
             try
             {
                 Process process = Process.GetProcessById(pid);
+                NtSuspendProcess(process.Handle);
                 MessageBox.Show($"Задача {process.ProcessName} (PID: {pid}) заморожена.");
             }
             catch (Exception ex)
