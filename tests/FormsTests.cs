@@ -43,13 +43,16 @@ namespace CustomTaskManagerApp
         }
 
         [Fact]
-        public void PropertiesShowsChosenTaskName()
+        public void PropertiesAndFreezeOnChosenTask()
         {
             var process = Sleep();
             using (var form = new TaskManagerForm())
             {
                 var text = MessageOf(() => Call(form, "ShowProperties", Row(form, process.Id)));
                 Assert.Equal("Показываем свойства задачи: sleep", text);
+                // Freezing needs Windows' ntdll.dll: under Mono the call fails and the catch says so.
+                text = MessageOf(() => Call(form, "SuspendTask", Row(form, process.Id)));
+                Assert.StartsWith("Не удалось заморозить задачу: ", text);
             }
             process.Kill();
         }
