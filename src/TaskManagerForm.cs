@@ -91,6 +91,9 @@ namespace CustomTaskManagerApp
                     contextMenu.Items.Add("Свойства", null, (s, ev) => ShowProperties(taskListView.FocusedItem));
                     contextMenu.Items.Add("Заморозить задачу", null, (s, ev) => SuspendTask(taskListView.FocusedItem));
                     contextMenu.Items.Add("Снять задачу", null, (s, ev) => KillTask(taskListView.FocusedItem));
+                    // The menu closes before a clicked entry runs its handler, so it is disposed
+                    // later from the message queue.
+                    contextMenu.Closed += (s, ev) => BeginInvoke(new Action(contextMenu.Dispose));
                     contextMenu.Show(taskListView, e.Location);
                 }
             }
@@ -128,6 +131,7 @@ namespace CustomTaskManagerApp
                 // it.
                 string processName = process.ProcessName;
                 process.Kill();
+                process.WaitForExit(); // Kill only starts the exit
                 // The list is reloaded before the message, so the ended process is already gone
                 // from view when the dialog appears.
                 LoadTasks(); // Обновляем список задач после завершения
